@@ -78,9 +78,9 @@ public class PlayerState : MonoBehaviour
     {
         if (!pause.GetPause())
         {
-            // Uses the fixed timestep rather than deltaTime, so real elapsed time depends on frame
-            // rate: at 60 fps and a 0.02 step, one "second" lasts about 0.83 s.
-            t += Time.fixedDeltaTime;
+            // Counts the frame's own time, so one tick lasts one second of game time at any frame
+            // rate.
+            t += Time.deltaTime;
         }
         // Counting one tick per second, water falls by 1 every 60 ticks and food by 1 every 30. A
         // start value of 10 water lasts 600 ticks.

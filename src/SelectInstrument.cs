@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>Tool selection; the scripts call nothing of it</summary>
+public class SelectInstrument : MonoBehaviour
+{
+}
