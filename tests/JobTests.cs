@@ -206,7 +206,7 @@ public class JobTests
         Place(0, 1);
         scene.enemy.GetComponent<EnemyController>().enabled = true;
         scene.enemy.transform.position = new Vector3(3, 0, 0);
-        while (PlayerState.GetHealth() == 20)
+        for (int i = 0; i < 300 && PlayerState.GetHealth() == 20; i++)
         {
             scene.Step();
         }
@@ -223,14 +223,17 @@ public class JobTests
     [Fact]
     public void PlayerDeathStopsTheCameraShowsAnAdAndRunsOnce()
     {
+        Place(0, 1);
+        Move.Move(1);
+        scene.Run(0.5f);
+        float x = scene.camera.transform.position.x;
+        Assert.Equal(scene.player.transform.position.x, x);
         string once = Output(() => Move.Death());
         Assert.Equal("sound: death" + Environment.NewLine + "ad: shown" + Environment.NewLine, once);
         Assert.True(scene.player.GetComponent<Animator>().parameters["Death"]);
         Assert.Equal("", Output(() => Move.Death()));
-        Place(0, 1);
-        Move.Move(1);
         scene.Run(0.5f);
-        Assert.Equal(0, scene.camera.transform.position.x);
+        Assert.Equal(x, scene.camera.transform.position.x);
     }
 
     [Fact]
