@@ -50,7 +50,7 @@ public class GameScene
         player.AddComponent<PlayerState>();
         player.AddComponent<PlayerDig>();
         hand = Make("PlayerHand", "Untagged", 0, 0.3f, 0, player.transform);
-        hand.AddComponent<PlayerHit>();
+        hand.AddComponent<PlayerHit>().selectInstr = hand.AddComponent<SelectInstrument>();
         hand.AddComponent<ChangeInstrument>();
         hand.AddComponent<Animator>().SetClipEvent("Hit", "HitFromAnimator", 0.3f);
         AddHiddenText(player, "-1");

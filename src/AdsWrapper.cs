@@ -1,8 +1,7 @@
-using UnityEngine;
 using UnityEngine.Advertisements;
 
 /// <summary>Shows ads</summary>
-public class AdsWrapper : MonoBehaviour
+public static class AdsWrapper
 {
     public static void ShowAds()
     {
