@@ -30,9 +30,19 @@ public class EnemyController : MonoBehaviour
             return;
         }
         float dx = player.position.x - transform.position.x;
-        int turn = dx > reach ? 1 : (dx < -reach ? -1 : 0);
-        pm.Move(turn);
-        if (turn == 0 && ph != null)
+        int turn = dx < 0 ? -1 : 1;
+        if (dx * turn > reach)
+        {
+            pm.Move(turn);
+            return;
+        }
+        // Within reach it turns to the player, stops and swings.
+        if (pm.GetPlayerTurn() != turn)
+        {
+            pm.Move(turn);
+        }
+        pm.Move(0);
+        if (ph != null)
         {
             ph.Hit();
         }

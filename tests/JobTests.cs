@@ -201,11 +201,11 @@ public class JobTests
     }
 
     [Fact]
-    public void EnemyWalksUpStrikesWithAFloatingMinusOneAndKills()
+    public void EnemyWalksUpTurnsToThePlayerStrikesWithAFloatingMinusOneAndKills()
     {
         Place(0, 1);
         scene.enemy.GetComponent<EnemyController>().enabled = true;
-        scene.enemy.transform.position = new Vector3(3, 0, 0);
+        scene.enemy.transform.position = new Vector3(-3, 0, 0);
         for (int i = 0; i < 300 && PlayerState.GetHealth() == 20; i++)
         {
             scene.Step();
@@ -215,6 +215,10 @@ public class JobTests
         Assert.Equal("-1", popup.text);
         scene.Run(3.1f);
         Assert.DoesNotContain(popup, UnityEngine.Object.FindObjectsOfType<TextMesh>());
+        scene.player.transform.position = scene.enemy.transform.position - new Vector3(0.8f, 0, 0);
+        int health = PlayerState.GetHealth();
+        scene.Run(1.2f);
+        Assert.True(PlayerState.GetHealth() < health);
         PlayerState.SetHealth(1);
         Assert.Contains("ad: shown", Output(() => scene.Run(1.2f)));
         Assert.Equal(0, PlayerState.GetHealth());
