@@ -201,7 +201,7 @@ public class JobTests
     }
 
     [Fact]
-    public void EnemyWalksUpTurnsToThePlayerStrikesWithAFloatingMinusOneAndKills()
+    public void EnemyWalksUpTurnsStrikesWithAFloatingMinusOneAndKillsButNotWhilePaused()
     {
         Place(0, 1);
         scene.enemy.GetComponent<EnemyController>().enabled = true;
@@ -219,6 +219,12 @@ public class JobTests
         int health = PlayerState.GetHealth();
         scene.Run(1.2f);
         Assert.True(PlayerState.GetHealth() < health);
+        scene.camera.GetComponent<Pause>().isPause = true;
+        scene.Run(0.7f);
+        health = PlayerState.GetHealth();
+        scene.Run(1.2f);
+        Assert.Equal(health, PlayerState.GetHealth());
+        scene.camera.GetComponent<Pause>().isPause = false;
         PlayerState.SetHealth(1);
         Assert.Contains("ad: shown", Output(() => scene.Run(1.2f)));
         Assert.Equal(0, PlayerState.GetHealth());
