@@ -149,11 +149,11 @@ public class PlayerHit : MonoBehaviour
                 hit[2] = Physics2D.Raycast(transform.position.SetY(transform.position.y - 0.1f), Vector2.right * (pm.isTurnLeft ? -1 : 1) - Vector2.up, 1.3f, mask);
                 hit[3] = Physics2D.Raycast(transform.position.SetY(transform.position.y - 0.1f), Vector2.up, 1f, mask);
                 Damaged(hit[0]);
-                // A collider already struck by the forward ray is skipped, so one swing does not
-                // hit it twice. Duplicates among rays 1 to 3 are not filtered.
+                // A collider already struck by an earlier ray is skipped, so one swing does not
+                // hit it twice.
                 for (int i = 1; i < hit.Length; i++)
                 {
-                    if (hit[i].transform != null && hit[i].transform.Equals(hit[0].transform))
+                    if (hit[i].transform != null && System.Array.FindIndex(hit, 0, i, h => hit[i].transform.Equals(h.transform)) >= 0)
                     {
                         continue;
                     }

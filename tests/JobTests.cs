@@ -138,14 +138,17 @@ public class JobTests
     }
 
     [Fact]
-    public void KilledFlyerDiesAndFalls()
+    public void KilledFlyerIsCountedOnceDiesAndFalls()
     {
         Place(0, 1);
-        scene.flyer.transform.position = new Vector3(1.2f, 0.5f, 0);
+        scene.flyer.transform.position = new Vector3(0.5f, 0.8f, 0);
         scene.flyer.GetComponent<EnemyHealth>().health = 6;
         Swing();
+        Assert.Equal(2, scene.camera.GetComponent<BotsSpaun>().enemyCount);
+        Assert.Equal(10, PlayerState.GetExp());
         Assert.True(scene.flyer.GetComponent<Animator>().parameters["Death"]);
         Assert.False(scene.flyer.GetComponent<EnemyFly>().enabled);
+        Place(3, 1);
         scene.Run(1);
         Assert.Equal(0, scene.flyer.transform.position.y, 3);
     }
