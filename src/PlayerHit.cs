@@ -281,13 +281,13 @@ public class PlayerHit : MonoBehaviour
                 PlayerState.AddHealth(-1);
                 // The damage popup is a copy of the target's hidden TextMesh, shown above it and
                 // destroyed after a 3 s float.
-                GameObject obj=(GameObject)Instantiate(hit.collider.GetComponentInChildren<TextMesh>().gameObject,new Vector3( hit.transform.position.x,hit.transform.position.y+1f,hit.transform.position.z),new Quaternion());
+                GameObject obj=Instantiate(hit.collider.GetComponentInChildren<TextMesh>().gameObject,new Vector3( hit.transform.position.x,hit.transform.position.y+1f,hit.transform.position.z),new Quaternion());
                 //помигать хп
                 obj.GetComponent<MeshRenderer>().enabled = true;
                 
                 // A copy taken from a left-facing (mirrored) parent would render reversed, so its
                 // scale is reset to face forward.
-                if ((obj.transform.lossyScale.x ==-1))
+                if (obj.transform.lossyScale.x ==-1)
                 {
                    
                     obj.transform.localScale = new Vector3(1, 1, 1);

@@ -231,10 +231,10 @@ public class PlayerMove : MonoBehaviour
     {
         if (textExp != null)
         {
-            GameObject go=(GameObject)Instantiate(textExp.gameObject,new Vector3(transform.position.x, transform.position.y +1.5f,transform.position.z),new Quaternion());
+            GameObject go=Instantiate(textExp.gameObject,new Vector3(transform.position.x, transform.position.y +1.5f,transform.position.z),new Quaternion());
             go.GetComponent<MeshRenderer>().enabled = true;
             go.GetComponent<TextMesh>().text = "+"+i.ToString()+"xp";
-            if ((go.transform.lossyScale.x ==-1))
+            if (go.transform.lossyScale.x ==-1)
             {
                 
                 go.transform.localScale = new Vector3(1,1, 1);

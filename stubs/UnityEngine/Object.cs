@@ -10,11 +10,11 @@ namespace UnityEngine
         public string name;
 
         /// <summary>Copies a GameObject with its children and components, each component a copy of its fields.</summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent = null)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
         {
-            GameObject copy = Copy((GameObject)original, parent);
+            GameObject copy = Copy(original as GameObject, parent);
             copy.transform.position = position;
-            return copy;
+            return copy as T;
         }
 
         private static GameObject Copy(GameObject original, Transform parent)
